@@ -1415,6 +1415,10 @@ public class DataMgr : MonoBehaviour
         {
             crntStage.Value = Mathf.Clamp(crntStage.Value, 1, maxStage);
         }
+        if (crntStage.Value > bestStage.Value)
+        {
+            bestStage.Value = crntStage.Value;
+        }
     }
 
     //概要：敗北した際にステージ最初からではなく１０の位で切って再開

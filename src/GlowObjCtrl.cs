@@ -11,7 +11,7 @@ public class GlowObjCtrl : LootObjCtrl
 	{
 		thisPS.Stop();
 		ViewMgr.Instance.animChest();
-		AudioMgr.Instance.requestSfx(2, isUI: true);
+		AudioMgr.Instance.requestSfx(2, withThrottle: true);
 		// The glow adds stones to slot 1 rather than loot; the object stays for one second so its
 		// particles can fade.
 		DataMgr.Instance.setStone(1, stoneVal, true);

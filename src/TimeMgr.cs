@@ -220,6 +220,9 @@ public class TimeMgr : MonoBehaviour {
 			EntityMgr.Instance.createStoneObj(Random.Range(1, 6), 1);
 
 			SaveMgr.Instance.saveDataAfterBoss();
+			if (!SaveMgr.Instance.getReviewFlag()) {
+				EntityMgr.Instance.createReviewDialog(DBMgr.Instance.getStr("pleaseReview"), UIMgr.Instance.reviewOk);
+			}
 		} else {
 			// A normal stage has no loot to wait for, so EnemyDead moves straight to nextBattle.
 			EntityMgr.Instance.lootIsCompleted = true;

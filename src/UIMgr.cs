@@ -152,8 +152,10 @@ public class UIMgr : MonoBehaviour {
 	}
 
 	public void sellAllBtnPressed() {
+		var coinNum = DataMgr.Instance.getCoinObjNum();
 		var tempMoney = DataMgr.Instance.sellAllLoot();
 		if (tempMoney > 0) {
+			EntityMgr.Instance.createCoinObj(coinNum);
 			EntityMgr.Instance.createPopupText("+" + tempMoney + "<sprite=\"gh_loots\" index=24>"
 				, ViewMgr.Instance.getChestPos(false) - EntityMgr.Instance.Entities.position
 			);

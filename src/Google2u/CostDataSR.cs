@@ -2,120 +2,6 @@ using System;
 using System.Collections.Generic;
 
 namespace Google2u {
-#region Define CostDataSR Data Elements
-/// <summary>
-/// CostDataSR Data
-/// </summary>
-[System.Serializable]
-public class CostDataSRRow : Google2u.IGoogle2uRow {
-    /// <summary>
-    /// One sale tier with its id, rate and price, each parsed from sheet text in the constructor.
-    /// </summary>
-    public int _saleID;
-    public float _rate;
-    public int _price;
-    /// <summary>
-    /// Each column is parsed on its own, so one bad cell logs an error and leaves only that field
-    /// at 0 while the others still load. A row's place in the table comes from the order of the
-    /// Rows.Add calls.
-    /// </summary>
-    public CostDataSRRow (string __ID ,string __saleID ,string __rate ,string __price) {
-        try {
-            // InvariantCulture keeps parsing the same on every device locale. Only FormatException
-            // is caught, and a null string converts to 0 without an error.
-            _saleID = Convert.ToInt32(__saleID,System.Globalization.CultureInfo.InvariantCulture);
-        } catch (System.FormatException) {
-            UnityEngine.Debug.LogError("Failed To Convert _saleID string: " + __saleID + " to int");
-        }
-        try {
-            // Parsed with the invariant culture, so a decimal separator in the sheet text must be
-            // '.'. Every row in this table holds a whole number.
-            _rate = Convert.ToSingle(__rate, System.Globalization.CultureInfo.InvariantCulture);
-        } catch (System.FormatException) {
-            UnityEngine.Debug.LogError("Failed To Convert _rate string: " + __rate + " to float");
-        }
-        try {
-            _price = Convert.ToInt32(__price,System.Globalization.CultureInfo.InvariantCulture);
-        } catch (System.FormatException) {
-            UnityEngine.Debug.LogError("Failed To Convert _price string: " + __price + " to int");
-        }
-    }
-    /// <summary>
-    /// Column count, which must match the indices 0 to 2 handled by GetStringDataByIndex.
-    /// </summary>
-    public int Length {
-    	get {
-    		return 3;
-    	}
-    }
-    public string this[int i] {
-        get {
-            return GetStringDataByIndex(i);
-        }
-    }
-
-    /// <summary>
-    /// Index follows the column order saleID, rate, price. Any other index returns an empty string
-    /// instead of throwing.
-    /// </summary>
-    public string GetStringDataByIndex(int index)
-    {
-       string data_string = string.Empty;
-
-       switch (index) {
-            case 0:
-                data_string = _saleID.ToString();
-                break;
-            case 1:
-                // Formatted with the current culture, unlike the invariant-culture parse in the
-                // constructor.
-                data_string = _rate.ToString();
-                break;
-            case 2:
-                data_string = _price.ToString();
-                break;
-       }
-
-       return data_string;
-    }
-
-    /// <summary>
-    /// Column names are case-sensitive and match the field names without the leading underscore. An
-    /// unknown name gives an empty string.
-    /// </summary>
-    public string GetStringData(string colID)
-     {
-        string data_string = string.Empty;
-
-        switch (colID) {
-            case "saleID":
-                data_string = _saleID.ToString();
-                break;
-            case "rate":
-                data_string = _rate.ToString();
-                break;
-            case "price":
-                data_string = _price.ToString();
-                break;
-        }
-
-        return data_string;
-    }
-
-     /// <summary>
-     /// Debug text. For sellRate4 this gives "{saleID : 4} {rate : 1} {price : 200} ", with a
-     /// trailing space.
-     /// </summary>
-     public override string ToString() {
-        string result = string.Empty;
-        result += "{saleID : " + _saleID.ToString() + "} ";
-        result += "{rate : "   + _rate.ToString() + "} ";
-        result += "{price : "  + _price.ToString() + "} ";
-        return result;
-    }
-}
-
-#endregion Define CostDataSR Data Elements
 
 #region CostDataSRDB
 /// <summary>
@@ -217,7 +103,7 @@ public sealed class CostDataSR : Google2u.IGoogle2uDB {
 
     /// <summary>
     /// Enum values are indices into Rows, starting at 0. sellRate4 is 4, which selects the row
-    /// built with saleID 4.
+    /// built with level 4.
     /// </summary>
     public enum rowIds : int {
         sellRate0,
@@ -311,8 +197,8 @@ public sealed class CostDataSR : Google2u.IGoogle2uDB {
     private CostDataSR () {
 
 		// Rows must be added in rowIds order because lookups index the list by enum value, not by
-		// saleID. The arguments are id, saleID, rate and price, so sellRate4 has rate 1 and price
-		// 200.
+		// level. The arguments are id, level, material id and quantity, so sellRate4 costs 200 of
+		// material 1.
 		Rows.Add(new CostDataSRRow("sellRate0","0","0","50"));
 		Rows.Add(new CostDataSRRow("sellRate1","1","1","60"));
 		Rows.Add(new CostDataSRRow("sellRate2","2","2","70"));
