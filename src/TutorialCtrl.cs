@@ -34,6 +34,7 @@ public class TutorialCtrl : MonoBehaviour
 
         hideAllTutorial();
         tutorials[index].SetActive(true);
+        crntIndex = index;
         // The menu tab for the same index is selected so the menu follows the tutorial page.
         UIMgr.Instance.changeMenuTgl(index, true);
     }

@@ -112,6 +112,7 @@ public class ViewModel : MonoBehaviour
             updateLootPnls();
             updateUgPnls();
         });
+        dm.heroStatsVal[(int)StatType.mimicCap].Subscribe(x => mimicBar.setStatBar(dm.crntCap.Value, dm.getHeroStatsValWithCom(StatType.mimicCap), false));
         dm.crntPrice.Subscribe(x =>
         {
             mimicPriceTMP.SetText(x.ToString("N0") + "<sprite=\"gh_loots\" index=24>");
