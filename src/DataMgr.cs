@@ -921,11 +921,9 @@ public class DataMgr : MonoBehaviour
             comStatsVal[ i ].Value = 0;
         }
 
-        // updateATCs runs once per companion, even for those not deployed.
+        // updateATCs runs once, after every deployed companion's stat is added.
         for ( int i = 0; i < comAAList.Count; ++i )
         {
-            TimeMgr.Instance.updateATCs();
-            
             //備考：出動中のコンパニオンのステを加算
             if ( comAAList[ i ].isDeployed )
             {
@@ -933,6 +931,7 @@ public class DataMgr : MonoBehaviour
                 comStatsVal[ (int)statType ].Value += comAAList[ i ].getStatVal();
             }
         }
+        TimeMgr.Instance.updateATCs();
     }
 
     public string referNextStatVal( UgType ugType, StatType sType )

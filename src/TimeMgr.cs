@@ -219,7 +219,6 @@ public class TimeMgr : MonoBehaviour {
 			DataMgr.Instance.setStone(1, reinQty, true);
 			EntityMgr.Instance.createStoneObj(Random.Range(1, 6), 1);
 
-			SaveMgr.Instance.saveDataAfterBoss();
 			if (!SaveMgr.Instance.getReviewFlag()) {
 				EntityMgr.Instance.createReviewDialog(DBMgr.Instance.getStr("pleaseReview"), UIMgr.Instance.reviewOk);
 			}
@@ -229,6 +228,9 @@ public class TimeMgr : MonoBehaviour {
 		}
 
 		SaveMgr.Instance.safeSaveData();
+		if (DataMgr.Instance.crntStage.Value % 10 == 0) {
+			SaveMgr.Instance.saveDataAfterBoss();
+		}
 		ViewMgr.Instance.animEnemy(EnemyObjCtrl.AnimType.down);
 		tGoto(State.EnemyDead);
 	}

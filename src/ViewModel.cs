@@ -137,6 +137,12 @@ public class ViewModel : MonoBehaviour
         dm.heroStatsVal[(int)StatType.sellRate].Subscribe(x => dm.setLootUnitPrice());
         dm.comStatsVal[(int)StatType.sellRate].Subscribe(x => dm.setLootUnitPrice());
         dm.heroStatsVal[(int)StatType.mimicSpd].Subscribe(x => TimeMgr.Instance.changeChestSpd(x));
+        // Companions hit with the knight's attack (PlayerMgr.getHeroAtk), cached in their timers.
+        foreach (var atk in new[] { dm.heroStatsVal[(int)StatType.heroAtk], dm.heroStatsVal[(int)StatType.heroAtkRate], dm.comStatsVal[(int)StatType.heroAtk], dm.comStatsVal[(int)StatType.heroAtkRate] })
+        {
+            atk.Subscribe(x => TimeMgr.Instance.updateATCs());
+        }
+        dm.heroPowUp.Subscribe(x => TimeMgr.Instance.updateATCs());
         dm.crntSlotNum.Subscribe(x => updateSlotBtn());
         dm.unlockedComNum.Subscribe(x => updateHireBtn());
         dm.heroPowUp.Where(x => x).Subscribe(x =>

@@ -270,13 +270,27 @@ public class JobTests
 
         dm.setStage(12);
         p.debug("dmgHero");
-        bool hit = false;
-        for (int i = 0; i < 12 * 24 && !hit; i++)
+        Assert.True(popup(p, "<size=70%>155"), "no companion hit for (10 + 300) x 0.5");
+        p.tab(0);
+        p.tap(Page0 + "ugHeroAtk/ug10Btn");
+        dm.setStage(42);
+        p.debug("dmgHero");
+        int dmg = (dm.getHeroStatsVal(StatType.heroAtk) + 300) / 2;
+        Assert.True(popup(p, "<size=70%>" + dmg), "no companion hit for " + dmg);
+    }
+
+    // Runs frames (at most 12 s) until a popup shows the text.
+    static bool popup(Play p, string text)
+    {
+        for (int i = 0; i < 12 * 24; i++)
         {
             EngineLoop.step();
-            hit = p.show("World/Entities/Popups").Contains("<size=70%>");
+            if (p.show("World/Entities/Popups").Contains(text))
+            {
+                return true;
+            }
         }
-        Assert.True(hit, "no companion hit");
+        return false;
     }
 
     [Fact]
@@ -437,6 +451,11 @@ public class JobTests
         Assert.Equal(15, dm.getHeroStatsVal(StatType.heroAtk));
         Assert.Equal(stage, dm.crntStage.Value);
         Assert.Contains("moneyTMP: 111", p.show("Canvas/Header"));
+        dm.setStage(10);
+        p.cmd("gui dmg Enemy");
+        p.wait(1);
+        p.restart();
+        Assert.Contains("Stage 11", p.show("Canvas/Header/stageTMP"));
     }
 
     [Fact]
