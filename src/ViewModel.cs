@@ -120,7 +120,12 @@ public class ViewModel : MonoBehaviour
         });
         for (int i = 0; i < dm.lootQty.Length; i++)
         {
-            dm.lootQty[i].Subscribe(x => updateLootPnls());
+            // The bag total and price follow every quantity change, also a load's.
+            dm.lootQty[i].Subscribe(x =>
+            {
+                dm.checkLootTotal();
+                updateLootPnls();
+            });
         }
         dm.isFull.Subscribe(x =>
         {

@@ -113,12 +113,17 @@ public class JobTests
         dm.setLoot(1, 5, true);
         dm.setLoot(2, 3, true);
         p.tab(1);
+        p.tap(Page1 + "Loots/Loot2/sellBtn");
+        Assert.Equal(3 * 60, dm.crntMoney.Value);
+        Assert.Equal(new[] { 10, 5, 0 }, dm.lootQty.Take(3).Select(q => q.Value));
         p.tap(Page1 + "Loots/Loot1");
         Assert.Contains("Loot1: [x]", p.show(Page1 + "Loots/Loot1"));
         p.tap(Page1 + "sellAllBtn");
         Assert.Equal(10 * 20 + 3 * 60, dm.crntMoney.Value);
         Assert.Equal(new[] { 0, 5, 0 }, dm.lootQty.Take(3).Select(q => q.Value));
         Assert.Contains("qtyTMP: 5", p.show(Page1 + "Loots/Loot1"));
+        p.tap(Page1 + "Loots/Loot1/sellBtn");
+        Assert.Equal(5, dm.lootQty[1].Value);
         p.tap(Page1 + "sellAllBtn");
         Assert.Equal(380, dm.crntMoney.Value);
         string msg = DBMgr.Instance.getStr("nothingToSell");
@@ -435,6 +440,7 @@ public class JobTests
     {
         Play p = new Play().start();
         dm.setMoney(1000);
+        dm.setLoot(3, 7, true);
         p.tap(Page0 + "ugHeroAtk/ugBtn");
         p.wait(9.5f);
         Assert.True(ES2.Exists("save02?tag=timeStamp"), "the enemy's death saves into the slot after the loaded one");
@@ -450,7 +456,12 @@ public class JobTests
         Assert.Equal(1, dm.getUgLv(UgType.ugHeroAtk));
         Assert.Equal(15, dm.getHeroStatsVal(StatType.heroAtk));
         Assert.Equal(stage, dm.crntStage.Value);
-        Assert.Contains("moneyTMP: 111", p.show("Canvas/Header"));
+        string h = p.show("Canvas/Header");
+        Assert.Contains("moneyTMP: 111", h);
+        int bag = dm.lootQty.Sum(q => Math.Max(0, q.Value));
+        Assert.True(bag >= 7, "bag " + bag);
+        Assert.Contains("MimicBar/infoTMP: " + bag + " / 100", h);
+        Assert.Contains("MimicPrice: " + dm.lootQty.Select((q, i) => (long)Math.Max(0, q.Value) * dm.lootUnitPrice[i]).Sum().ToString("N0"), h);
         dm.setStage(10);
         p.cmd("gui dmg Enemy");
         p.wait(1);
