@@ -964,13 +964,6 @@ public class DataMgr : MonoBehaviour
             case StatType.heroMhp:
                 //等差数列の和で算出した場合の計算式
                 outNum = 90 + tSum( lv, 10, 1 );
-
-                //MHP up rate
-                if(getHeroStatsVal( StatType.heroMhpRate ) > 0)
-                {
-                    float rate = getHeroStatsVal( StatType.heroMhpRate ) * 0.01f;
-                    outNum += Mathf.RoundToInt( outNum * rate );
-                }
                 break;
 
             //主人公パラメータ(atk up rate)
@@ -1445,7 +1438,7 @@ public class DataMgr : MonoBehaviour
                 //死体にヒールは掛けられない
                 if(instance.heroIsAlive())
                 {
-                    defaultCd = 30;
+                    defaultCd = getHeroStatsVal( StatType.healSklChargeTime );
 
                     fullHealHero();
                     AudioMgr.Instance.requestSfx( 6, false );

@@ -154,6 +154,13 @@ public class JobTests
         p.tap(ug + "ug10Btn");
         Assert.Equal(11, dm.getUgLv(UgType.ugHeroAtk));
         Assert.Equal(195, dm.crntMoney.Value);
+
+        p.debug("maxMoney andStone");
+        p.tap(Page0 + "ugHeroMhpRate/ugBtn");
+        p.tap(Page0 + "ugHeroMhp/ug10Btn");
+        p.tap(Page0 + "ugHeroMhp/ugBtn");
+        Assert.Contains("desTMP: " + DBMgr.Instance.getUgNameStr(UgType.ugHeroMhp) + " +11 | " + DBMgr.Instance.getStatNameStr(StatType.heroMhp) + " 255", p.show(Page0 + "ugHeroMhp"));
+        Assert.Equal(306, dm.getHeroMhpWithCom());
     }
 
     [Fact]
@@ -180,6 +187,18 @@ public class JobTests
         p.tap(Page2 + "Skl0");
         Assert.Equal(90, dm.heroCHP.Value);
         Assert.Contains("90 / 90", p.show("Canvas/Header/HeroHP/infoTMP"));
+        p.wait(39.8f);
+        Assert.Contains("Skl0: button (disabled)", p.show(Page2 + "Skl0"));
+        p.wait(0.4f);
+        Assert.DoesNotContain("disabled", p.show(Page2 + "Skl0"));
+        p.debug("maxMoney andStone");
+        p.tap(Page2 + "ugHealSklChargeTime/ug10Btn");
+        Assert.Contains("30sec", p.show(Page2 + "ugHealSklChargeTime/desTMP"));
+        p.tap(Page2 + "Skl0");
+        p.wait(29.8f);
+        Assert.Contains("Skl0: button (disabled)", p.show(Page2 + "Skl0"));
+        p.wait(0.4f);
+        Assert.DoesNotContain("disabled", p.show(Page2 + "Skl0"));
     }
 
     [Fact]
