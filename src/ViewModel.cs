@@ -148,6 +148,12 @@ public class ViewModel : MonoBehaviour
             atk.Subscribe(x => TimeMgr.Instance.updateATCs());
         }
         dm.heroPowUp.Subscribe(x => TimeMgr.Instance.updateATCs());
+        // The ad rewards follow what calcAdMoney and calcAdStone read: the upgrade levels, the best
+        // stage, the hired companions and the slots (the companions' ranks through updateActorPnls).
+        foreach (var prog in new List<IntReactiveProperty>(dm.heroUgLv) { dm.bestStage, dm.unlockedComNum, dm.crntSlotNum })
+        {
+            prog.Subscribe(x => updateAdReward());
+        }
         dm.crntSlotNum.Subscribe(x => updateSlotBtn());
         dm.unlockedComNum.Subscribe(x => updateHireBtn());
         dm.heroPowUp.Where(x => x).Subscribe(x =>
@@ -366,6 +372,7 @@ public class ViewModel : MonoBehaviour
     public void updateActorPnls()
     {
         actorBook.updateAllContents();
+        updateAdReward();
     }
 
     public void shakeAddSlotTMP()
@@ -384,13 +391,13 @@ public class ViewModel : MonoBehaviour
         }
     }
 
+    // The reset runs before the first yield, so the OK dialog's save right after holds the new game;
+    // the flash starts white and fades out.
     public IEnumerator doReinFlash()
     {
-        flashCG.gameObject.SetActive(true);
-        flashCG.alpha = 0;
-        flashCG.DOFade(1, 0.5f);
-        yield return new WaitForSeconds(0.5f);
         DataMgr.Instance.reinParams();
+        flashCG.gameObject.SetActive(true);
+        flashCG.alpha = 1;
         flashCG.DOFade(0, 0.5f);
         yield return new WaitForSeconds(0.5f);
         flashCG.gameObject.SetActive(false);
