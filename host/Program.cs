@@ -53,6 +53,10 @@ public static class Shell
             case "gui":
                 EngineLoop.pressGui(arg);
                 EngineLoop.step();
+                if (EngineLoop.guiMissed(arg))
+                {
+                    output.WriteLine("not found: " + arg);
+                }
                 break;
             case "show":
                 show(arg, output);
@@ -125,6 +129,7 @@ public static class Shell
                     walk(r.transform, root, output);
                 }
             }
+            GUI.labels.ForEach(l => output.WriteLine("GUI: " + l));
             return;
         }
         GameObject go = target(path, output);

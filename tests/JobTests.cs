@@ -590,11 +590,18 @@ public class JobTests
     [Fact]
     public void debugOverlay_stageMoneyAndDeleteData()
     {
-        Play p = new Play().start();
+        Play p = new Play();
+        p.cmd("tap Title/startBtn");
+        int frames = EngineLoop.frameCount;
+        p.wait(10);
+        Assert.Equal(240, EngineLoop.frameCount - frames);
+        Assert.Contains("GUI: 24FPS", p.show(""));
+        Assert.Contains("not found: nosuchbutton", p.cmd("gui nosuchbutton"));
+        int stage = dm.crntStage.Value;
         p.cmd("gui +1F");
-        Assert.Equal(2, dm.crntStage.Value);
+        Assert.Equal(stage + 1, dm.crntStage.Value);
         p.cmd("gui \u22121F");
-        Assert.Equal(1, dm.crntStage.Value);
+        Assert.Equal(stage, dm.crntStage.Value);
         p.debug("maxMoney andStone");
         Assert.Equal(DataMgr.maxMoney, dm.crntMoney.Value);
         Assert.Equal(DataMgr.maxStone, dm.crntStone[0].Value);

@@ -28,7 +28,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
         static List<string> guiRequests = new List<string>();
-        static List<string> guiPresses = new List<string>(); // the requests open during this frame's OnGUI pass
+        static List<string> guiPresses = new List<string>(); // the requests of the last OnGUI pass that no button took
 
         internal static int fps => Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
 
@@ -80,8 +80,8 @@ namespace UnityEngine
             }
             guiPresses = guiRequests;
             guiRequests = new List<string>();
+            GUI.labels.Clear();
             every(live, "OnGUI");
-            guiPresses.Clear();
             resume(true);
             foreach (Object o in doomed.ToArray())
             {
@@ -99,9 +99,10 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
+        // Runs frames until they add up to the seconds, each as long as the frame rate after it.
         public static void run(float seconds)
         {
-            for (int n = (int)Math.Ceiling(seconds * fps - 1e-3); n > 0 && !quit; n--)
+            for (double t = 0; t < seconds - 1e-4 && !quit; t += Time.deltaTime)
             {
                 step();
             }
@@ -179,6 +180,8 @@ namespace UnityEngine
         public static bool pointerUp(GameObject go) => dispatch<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData()));
 
         public static void pressGui(string label) => guiRequests.Add(label);
+
+        public static bool guiMissed(string label) => guiPresses.Contains(label);
 
         internal static bool guiPressed(string label)
         {

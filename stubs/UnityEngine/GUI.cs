@@ -1,4 +1,7 @@
-// Stand-in for Unity's IMGUI (UnityEngine.GUI): buttons answer the host's pressGui requests; nothing is drawn.
+// Stand-in for Unity's IMGUI (UnityEngine.GUI): buttons answer the host's pressGui requests; labels are kept
+// for the host's `show`; nothing is drawn.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public struct Rect
@@ -43,8 +46,9 @@ namespace UnityEngine
         // True once on the OnGUI pass after EngineLoop.pressGui with a matching label.
         public static bool Button(Rect position, string text, GUIStyle style) => EngineLoop.guiPressed(text);
 
-        public static void Label(Rect position, string text)
-        {
-        }
+        // The labels of the last OnGUI pass.
+        public static readonly List<string> labels = new List<string>();
+
+        public static void Label(Rect position, string text) => labels.Add(text);
     }
 }
