@@ -59,11 +59,11 @@ public class AdPnlCtrl : MonoBehaviour
 		}
 		btnTMP.SetText(tSecToStr(wait));
 		adBtn.interactable = false;
-		// Ticks once a second; x counts from 0, so the first update shows wait minus 0, and
-		// completion comes after wait ticks.
-		adTimer = Observable.Timer(TimeSpan.FromSeconds(1.0), TimeSpan.FromSeconds(1.0)).TakeWhile((long x) => x < wait).Subscribe(delegate(long x)
+		// Ticks once a second; tick x comes x + 1 seconds in, so it shows the seconds left, and
+		// the button unlocks when wait seconds have passed.
+		adTimer = Observable.Timer(TimeSpan.FromSeconds(1.0), TimeSpan.FromSeconds(1.0)).TakeWhile((long x) => x + 1 < wait).Subscribe(delegate(long x)
 		{
-			btnTMP.SetText(tSecToStr(wait - (int)x));
+			btnTMP.SetText(tSecToStr(wait - 1 - (int)x));
 		}, delegate
 		{
 			btnTMP.SetText("View Ad");

@@ -444,7 +444,7 @@ public class DataMgr : MonoBehaviour
             //スキルパラメータ(Heal Spd)
             case UgType.ugHealSklChargeTime:
                 //指数関数倍
-                costAt.addMoneyCost( Mathf.RoundToInt( Mathf.Pow( 2, ( lv + 1 ) ) * 5000 ) );
+                costAt.addMoneyCost( (long)Mathf.Pow( 2, ( lv + 1 ) ) * 5000 );
                 break;
 
             //スキルパラメータ(Atk dmg)

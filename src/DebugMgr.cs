@@ -46,11 +46,15 @@ public class DebugMgr : MonoBehaviour
 
     private static System.Random random = new System.Random();
 
+    void Update()
+    {
+        stepTimer += Time.deltaTime;
+    }
+
     void OnGUI()
     {
         //共通
         //端末情報
-        stepTimer += Time.deltaTime;
         // OnGUI can run several times per frame, so the style is rebuilt on every call.
         guiStyle = new GUIStyle(GUI.skin.button);
         guiStyle.fontSize = 30;

@@ -39,6 +39,9 @@ public class HireMsgPnlCtrl : MonoBehaviour, IPointerDownHandler, IEventSystemHa
 		{
 			StopCoroutine(cAutoDisable);
 		}
+		// An earlier fade-out ends now, so its callback cannot hide this notice.
+		thisPnl.DOComplete();
+		thisCG.DOComplete();
 		base.gameObject.SetActive(value: true);
 		thisPnl.localPosition = dir;
 		thisPnl.DOLocalMove(Vector3.zero, 1f);

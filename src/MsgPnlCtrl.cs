@@ -34,6 +34,9 @@ public class MsgPnlCtrl : MonoBehaviour, IPointerDownHandler
         {
             StopCoroutine(cAutoDisable);
         }
+        // An earlier close fade ends now, so its callback cannot hide this message.
+        thisPnlImg.DOComplete();
+        thisCG.DOComplete();
 
         gameObject.SetActive(true);
         // The panel starts offset by dir and slides to the origin over one second while fading in.
@@ -67,8 +70,8 @@ public class MsgPnlCtrl : MonoBehaviour, IPointerDownHandler
         thisCG.DOFade(0, fadeTime)
             .OnComplete(() =>
             {
-                // The object is deactivated only after the fade ends, so a new setMsgPnl during
-                // the fade reactivates it and the pending OnComplete can still hide it.
+                // The object is deactivated only after the fade ends; setMsgPnl completes this
+                // fade first, so it never hides a newer message.
                 gameObject.SetActive(false);
             });
     }

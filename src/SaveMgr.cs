@@ -146,7 +146,7 @@ public class SaveMgr : MonoBehaviour {
 
 		float timer = Time.realtimeSinceStartup;
 
-		tLoadData(slot, "crntLang", out GameMgr.Instance.crntLang, LangType.ja);
+		tLoadData(0, "crntLang", out GameMgr.Instance.crntLang, LangType.ja);
 
 		tLoadReactiveData(slot, "crntStage", DataMgr.Instance.crntStage, 1);
 		tLoadReactiveData(slot, "bestStage", DataMgr.Instance.bestStage, 1);

@@ -62,6 +62,11 @@ public class StatBarCtrl : MonoBehaviour
     {
         var statPoint = max > 0 ? ((float)crnt / max) : 1;
 
+        if (infoTMP != null)
+        {
+            infoTMP.SetText(crnt.ToString("N0") + " / " + max.ToString("N0"));
+        }
+
         if (!withAnim)
         {
             frontBar.value = statPoint;
@@ -83,11 +88,6 @@ public class StatBarCtrl : MonoBehaviour
             rearFill.color = decCol;
             frontBar.value = statPoint;
             rearBar.DOValue(statPoint, easeSpd).SetEase(Ease.InCubic);
-        }
-
-        if (infoTMP != null)
-        {
-            infoTMP.SetText(crnt.ToString("N0") + " / " + max.ToString("N0"));
         }
     }
 }

@@ -129,7 +129,11 @@ public class JobTests
         string msg = DBMgr.Instance.getStr("nothingToSell");
         p.wait(1.5f);
         Assert.Contains(msg, p.show("Canvas/MimicMsgPnl"));
-        p.wait(1);
+        p.wait(0.7f);
+        p.tap(Page1 + "sellAllBtn");
+        p.wait(0.5f);
+        Assert.Contains(msg, p.show("Canvas/MimicMsgPnl"));
+        p.wait(2);
         Assert.DoesNotContain(msg, p.show("Canvas/MimicMsgPnl"));
     }
 
@@ -301,6 +305,11 @@ public class JobTests
         p.debug("dmgHero");
         int dmg = (dm.getHeroStatsVal(StatType.heroAtk) + 300) / 2;
         Assert.True(popup(p, "<size=70%>" + dmg), "no companion hit for " + dmg);
+        p.tab(3);
+        hire(p);
+        p.wait(1.7f);
+        hire(p);
+        Assert.Contains(DBMgr.Instance.getComName(2), p.show("Canvas/HireMsgPnl"));
     }
 
     // Runs frames (at most 12 s) until a popup shows the text.
@@ -433,7 +442,7 @@ public class JobTests
         Assert.Contains("adBtn: button (disabled)", s);
         Assert.Contains("10:00", s);
         p.wait(3);
-        Assert.Contains("09:58", p.show(ad + "adBtn"));
+        Assert.Contains("09:57", p.show(ad + "adBtn"));
         ES2.Save(ES2.Load<long>("save00?tag=adMoney") - 5, "save00?tag=adMoney");
         p.restart();
         p.tab(4);

@@ -24,6 +24,8 @@ public class RuleTests
         Assert.All(c.stoneCost, n => Assert.Equal(0, n));
         dm.setStatsLv(UgType.ugHeroSpd, 2);
         Assert.Equal(80000, dm.getNextCost(UgType.ugHeroSpd).moneyCost);
+        dm.setStatsLv(UgType.ugHealSklChargeTime, 18);
+        Assert.Equal(2621440000, dm.getNextCost(UgType.ugHealSklChargeTime).moneyCost);
     }
 
     [Fact]
