@@ -74,9 +74,9 @@ public class AdPnlCtrl : MonoBehaviour
 
 	public string tSecToStr(int sec)
 	{
-		int num = sec / 60;
-		int num2 = sec % 60;
+		int minutes = sec / 60;
+		int seconds = sec % 60;
 		// Minutes and seconds are each padded to two digits: 75 seconds gives "01:15".
-		return num.ToString("D2") + ":" + num2.ToString("D2");
+		return minutes.ToString("D2") + ":" + seconds.ToString("D2");
 	}
 }

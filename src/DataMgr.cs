@@ -506,12 +506,12 @@ public class DataMgr : MonoBehaviour
 
     public void dmgEnemy( int dmg )
     {
-        int tmp = tCalcDropLootNum();
+        int dropNum = tCalcDropLootNum();
         // Loot scales with the share of max HP dealt in this hit, clamped to [0,1]. At stage 5
         // with 40 max HP, a 10-damage hit spawns ceil(15 * 0.25) = 4 objects. Loot is spawned
         // before HP is reduced, so an overkill hit still spawns at most the full count.
         float rate = Mathf.Clamp01( (float)dmg / enemyMHP.Value );
-        int num = Mathf.CeilToInt( tmp * rate );
+        int num = Mathf.CeilToInt( dropNum * rate );
 
         EntityMgr.Instance.createLootObj( num );
 
@@ -1296,19 +1296,19 @@ public class DataMgr : MonoBehaviour
         // the requested type. checkStone counts index 1 and index 2 together for the same reason.
         if(sType == StoneType.iap_free)
         {
-            int tmp = 2;
+            int paidIndex = 2;
             //先にindex 2 のストーンから消費
-            if(crntStone[ tmp ].Value > 0)
+            if(crntStone[ paidIndex ].Value > 0)
             {
-                if(num <= crntStone[ tmp ].Value)
+                if(num <= crntStone[ paidIndex ].Value)
                 {
-                    crntStone[ tmp ].Value -= num;
+                    crntStone[ paidIndex ].Value -= num;
                     num = 0;
                 }
                 else
                 {
-                    num -= crntStone[ tmp ].Value;
-                    crntStone[ tmp ].Value = 0;
+                    num -= crntStone[ paidIndex ].Value;
+                    crntStone[ paidIndex ].Value = 0;
                 }
             }
         }//指定アイテムで消費
@@ -1382,11 +1382,10 @@ public class DataMgr : MonoBehaviour
     public int getCoinObjNum()
     {
         float current = Instance.crntCap.Value;
-        // Index 8 is read directly as a StatType value, so this depends on the enum order. A value
-        // of 0 divides by zero and gives Infinity or NaN.
-        float salesrate = Instance.heroStatsVal[ 8 ].Value;
-        float roseCalc = (float)current / (float)salesrate * 10;
-        return Mathf.CeilToInt( roseCalc );
+        // A full bag shows 10 coins. A capacity of 0 divides by zero and gives Infinity or NaN.
+        float capacity = Instance.heroStatsVal[ (int)StatType.mimicCap ].Value;
+        float coinNum = current / capacity * 10;
+        return Mathf.CeilToInt( coinNum );
     }
 
     //備考：crntStage番号の増減
@@ -1654,13 +1653,13 @@ public class DataMgr : MonoBehaviour
             return false;
         }
 
-        int tmp = crntStone[ index ].Value;
+        int qty = crntStone[ index ].Value;
         //index 1 の時は index 2 の分も合わせて判定する
         if( index == 1 )
         {
             // Index 1 also counts index 2 stones, matching how consumeStone draws from index 2
             // first.
-            tmp = crntStone[ 1 ].Value + crntStone[ 2 ].Value;
+            qty = crntStone[ 1 ].Value + crntStone[ 2 ].Value;
         }
 
         //判定するまでもない制限なら判定しない
@@ -1670,7 +1669,7 @@ public class DataMgr : MonoBehaviour
         }
 
         //在庫数が使用数量以上か
-        return ( tmp >= num );
+        return ( qty >= num );
     }
 
     //概要：限定数量以上の持ち物ならbool返す
@@ -1966,13 +1965,13 @@ public class DataMgr : MonoBehaviour
         // Sum of the first lv terms of an arithmetic series: lv/2 * (2*init + (lv-1)*diff).
         // heroAtk at level 2 gives 2 * 0.5 * (10 + 3) = 13, plus the base of 10 makes 23. Level 0
         // gives 0.
-        float tmp = lv * 0.5f * ( ( 2 * init ) + ( ( lv - 1 ) * diff ) ) ;
+        float sum = lv * 0.5f * ( ( 2 * init ) + ( ( lv - 1 ) * diff ) ) ;
         //負数にしない
-        if(tmp < 0)
+        if(sum < 0)
         {
-            tmp = 0;
+            sum = 0;
         }
-        return Mathf.FloorToInt( tmp );
+        return Mathf.FloorToInt( sum );
     }
 
     /// <summary>

@@ -104,14 +104,14 @@ public class GameMgr : MonoBehaviour
         return result;
     }
 
-    public static int calcStat(int bs, int dl,int lv)
+    public static int calcStat(int baseVal, int delta,int lv)
     {
-        float tempBs = bs;
-        float tempDl = dl;
+        float tempBase = baseVal;
+        float tempDelta = delta;
         float tempLv = lv;
-        // Base plus growing increments. For bs 10, dl 5, lv 3: 10 + 5*2*(1+0.28) = 22.8, which
-        // rounds to 23. Level 1 gives bs.
-        int result = Mathf.RoundToInt(tempBs + tempDl * (tempLv - 1f) * (1f + (tempLv - 1f) * 0.14f));
+        // Base plus growing increments. For baseVal 10, delta 5, lv 3: 10 + 5*2*(1+0.28) = 22.8,
+        // which rounds to 23. Level 1 gives baseVal.
+        int result = Mathf.RoundToInt(tempBase + tempDelta * (tempLv - 1f) * (1f + (tempLv - 1f) * 0.14f));
 
         return result;
     }

@@ -73,13 +73,13 @@ public class OkDialogCtrl : MonoBehaviour
     /// </summary>
     public virtual void okBtnPressed()
     {
-        var b = true;
+        var canClose = true;
         if (thisCallback != null)
         {
-            b = thisCallback(true);
+            canClose = thisCallback(true);
         }
 
-        if (b)
+        if (canClose)
         {
             // Data is saved only for dialogs that can be cancelled; OK-only dialogs close without
             // saving.
