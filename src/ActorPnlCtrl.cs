@@ -63,15 +63,13 @@ public class ActorPnlCtrl : MonoBehaviour
 	{
 		if (thisAA != null)
 		{
-			bool flag = false;
 			if (thisAA.isDeployed)
 			{
 				DataMgr.Instance.removeActor(thisAA);
 			}
 			else
 			{
-				flag = DataMgr.Instance.deployActor(thisAA);
-				if (!flag)
+				if (!DataMgr.Instance.deployActor(thisAA))
 				{
 					ViewModel.Instance.shakeAddSlotTMP();
 				}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class CostAttr
@@ -60,18 +59,16 @@ public class CostAttr
 		{
 			if (stoneCost[i] > 0)
 			{
-				string text2 = text;
 				// Stone icons start at sprite index 32, and material icons use their own type
 				// index.
-				text = text2 + stoneCost[i].ToString("N0") + "<sprite=\"gh_loots\" index=" + (32 + i) + "> ";
+				text += stoneCost[i].ToString("N0") + "<sprite=\"gh_loots\" index=" + (32 + i) + "> ";
 			}
 		}
 		for (int j = 0; j < DataMgr.maxLootTyp; j++)
 		{
 			if (lootCost[j] > 0)
 			{
-				string text2 = text;
-				text = text2 + lootCost[j].ToString("N0") + "<sprite=\"gh_loots\" index=" + j + "> ";
+				text += lootCost[j].ToString("N0") + "<sprite=\"gh_loots\" index=" + j + "> ";
 			}
 		}
 		return text;
@@ -83,26 +80,20 @@ public class CostAttr
 	/// </summary>
 	public bool checkCost(bool withLog = false)
 	{
-		bool flag = true;
-		bool flag2 = DataMgr.Instance.checkMoney(moneyCost);
-		flag &= flag2;
-		bool[] array = new bool[DataMgr.maxStoneTyp];
+		bool isEnough = DataMgr.Instance.checkMoney(moneyCost);
 		for (int i = 0; i < DataMgr.maxStoneTyp; i++)
 		{
-			array[i] = DataMgr.Instance.checkStone(i, stoneCost[i]);
-			flag &= array[i];
+			isEnough &= DataMgr.Instance.checkStone(i, stoneCost[i]);
 		}
-		bool[] array2 = new bool[DataMgr.maxLootTyp];
 		for (int j = 0; j < DataMgr.maxLootTyp; j++)
 		{
-			array2[j] = DataMgr.Instance.checkMat(j, lootCost[j]);
-			flag &= array2[j];
+			isEnough &= DataMgr.Instance.checkMat(j, lootCost[j]);
 		}
-		if (!flag && withLog)
+		if (!isEnough && withLog)
 		{
 			Debug.Log("not enough cost");
 		}
-		return flag;
+		return isEnough;
 	}
 
 	public void payCost()
@@ -117,8 +108,7 @@ public class CostAttr
 		{
 			if (stoneCost[i] > 0)
 			{
-				StoneType type = (StoneType)Enum.ToObject(typeof(StoneType), i);
-				DataMgr.Instance.consumeStone(type, stoneCost[i]);
+				DataMgr.Instance.consumeStone((StoneType)i, stoneCost[i]);
 			}
 		}
 		for (int j = 0; j < DataMgr.maxLootTyp; j++)

@@ -543,7 +543,7 @@ public class DataMgr : MonoBehaviour
 
     public float getHpRate()
     {
-        return ( (float)heroCHP.Value / (float)getHeroMhpWithCom() );
+        return ( (float)heroCHP.Value / getHeroMhpWithCom() );
     }
 
     public bool checkBagHasSpace()
@@ -1074,7 +1074,7 @@ public class DataMgr : MonoBehaviour
         {
             // Evaluates every stat at level 0, so these base values follow calcStats. heroMhp also
             // depends on the current MHP rate.
-            initStatsVal[ i ] = calcStats( 0, (StatType)( System.Enum.ToObject( typeof( StatType ), i ) ));
+            initStatsVal[ i ] = calcStats( 0, (StatType)i );
         }
 
         return initStatsVal;
@@ -1364,8 +1364,7 @@ public class DataMgr : MonoBehaviour
     public int getRandomLootIndex()
     {
         //最高到達ステージに応じて抽選対象のアイテム数を決める（最大20）
-        int tmp2 = ( bestStage.Value - 1 ) / 50;
-        int max = tmp2 + 3;
+        int max = ( bestStage.Value - 1 ) / 50 + 3;
         if(max > 20)
         {
             max = 20;
@@ -1707,10 +1706,7 @@ public class DataMgr : MonoBehaviour
   public bool checkSlotHasSpace()
   {
     //出動させているコンパニオンの数の取得
-    var numOfDeployedActor = comAAList.Count( x => {
-        var tmp = true;
-        return ( x.isDeployed == tmp );
-    } );
+    var numOfDeployedActor = comAAList.Count( x => x.isDeployed );
        
     //出動数より多ければスロットに空きありのフラグを返す
     return ( crntSlotNum.Value > numOfDeployedActor );
@@ -1852,8 +1848,7 @@ public class DataMgr : MonoBehaviour
     public int tBagPowCost(int lv)
     {
         //指数倍
-        int tmp = (int)Mathf.Pow( 10, lv + 4 );
-        return tmp;
+        return (int)Mathf.Pow( 10, lv + 4 );
     }
 
     //概要：素材コスト

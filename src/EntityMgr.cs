@@ -231,16 +231,15 @@ public class EntityMgr : MonoBehaviour
 
         //回収したやつはリストから消す
         lootList.Remove(tempLOC);
-        tempLOC.GetComponent<LootObjCtrl>().gotoChest(clctSpd);
+        tempLOC.gotoChest(clctSpd);
     }
 
     public void clctAllLootObj()
     {
-        int tempNum = lootList.Count;
         // The number of tries is the free bag space, not the number of loot objects; a negative
         // space means none. Each try collects at most one grounded object.
         int space = DataMgr.Instance.getBagSpace();
-        tempNum = (space < 0) ? 0 : space;
+        int tempNum = (space < 0) ? 0 : space;
 
         for (int i = 0; i < tempNum; i++)
         {

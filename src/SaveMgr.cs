@@ -197,7 +197,7 @@ public class SaveMgr : MonoBehaviour {
 		int slot = 0;
 		LangType tempVal;
 		tLoadData(slot, "crntLang", out tempVal, LangType.ja);
-		GameMgr.Instance.crntLang = (LangType) tempVal;
+		GameMgr.Instance.crntLang = tempVal;
 	}
 
 	public void saveDataAfterBoss() {
