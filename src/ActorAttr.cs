@@ -19,11 +19,11 @@ public class ActorAttr
 
 	public ActorType actorType;
 
-	public float[] atkFreq = new float[8];
+	public float[] atkFreq = new float[DataMgr.maxActorLv];
 
-	public float[] dmgRate = new float[8];
+	public float[] dmgRate = new float[DataMgr.maxActorLv];
 
-	public int[] statVal = new int[8];
+	public int[] statVal = new int[DataMgr.maxActorLv];
 
 	public void setActorAttr(int uid, int rank = 0)
 	{

@@ -221,7 +221,7 @@ public class AdMgr : MonoBehaviour
                 DataMgr.Instance.setMoney(DataMgr.Instance.calcAdMoney(), true);
                 break;
             case AdType.stone:
-                DataMgr.Instance.setStone(1, DataMgr.Instance.calcAdStone(), true);
+                DataMgr.Instance.setStone((int)StoneType.iap_free, DataMgr.Instance.calcAdStone(), true);
                 break;
             default:
                 break;

@@ -174,7 +174,7 @@ public class AudioMgr : MonoBehaviour
         SaveMgr.Instance.saveSettingData();
 
         //test sound
-        requestSfx(0);
+        requestSfx((int)SfxType.click);
     }
 
     public void setSliders()

@@ -20,14 +20,14 @@ public class ChestBtnCtrl : MonoBehaviour
 	{
 		thisBtn.OnPointerDownAsObservable().Subscribe(delegate
 		{
-			// Holding the button speeds up collection; releasing it restores the speed from hero
-			// stat slot 9.
+			// Holding the button speeds up collection; releasing it restores the speed from the
+			// mimic speed stat.
 			TimeMgr.Instance.changeChestSpd(chestSpd, 0.25f);
 			isPressed = true;
 		});
 		thisBtn.OnPointerUpAsObservable().Subscribe(delegate
 		{
-			TimeMgr.Instance.changeChestSpd(DataMgr.Instance.heroStatsVal[9].Value, 0.4f);
+			TimeMgr.Instance.changeChestSpd(DataMgr.Instance.heroStatsVal[(int)StatType.mimicSpd].Value, 0.4f);
 			isPressed = false;
 		});
 	}

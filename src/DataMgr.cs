@@ -195,7 +195,7 @@ public class DataMgr : MonoBehaviour
             setLoot(i, 0);
         }
         //増える引継ぎ資源数はtGetReinReward内で設定しているので変更したければそちらを編集 
-        setStone(0, tGetReinReward(), true);
+        setStone((int)StoneType.red, tGetReinReward(), true);
 
         // Only the reset list goes back to zero. The kept list and bestStage stay, so rebirth
         // progress carries over.
@@ -366,11 +366,11 @@ public class DataMgr : MonoBehaviour
             //主人公パラメータ(stone)
             case UgType.ugHeroRegen:
                 //動的に消耗一種
-                costAt.addStoneCost( 1, stoneCost );
+                costAt.addStoneCost( (int)StoneType.iap_free, stoneCost );
                 //終盤は静的にもストーン２つ
                 if(lv >= 100)
                 {
-                    costAt.addStoneCost( 0, ( lv - 99 ) );
+                    costAt.addStoneCost( (int)StoneType.red, ( lv - 99 ) );
                 }
                 break;
 
@@ -419,24 +419,24 @@ public class DataMgr : MonoBehaviour
                 
             case UgType.ugHeroAtkRate:
                 //動的に消耗一種
-                costAt.addStoneCost( 1, stoneCost );
+                costAt.addStoneCost( (int)StoneType.iap_free, stoneCost );
 
                 //終盤は静的にもストーン２つ
                 if(lv >= 100)
                 {
-                    costAt.addStoneCost( 0, ( lv - 99 ) );
+                    costAt.addStoneCost( (int)StoneType.red, ( lv - 99 ) );
                 }
 
                 break;
 
             case UgType.ugHeroMhpRate:
                 //動的に消耗一種
-                costAt.addStoneCost( 1, stoneCost );
+                costAt.addStoneCost( (int)StoneType.iap_free, stoneCost );
 
                 //終盤は静的にもストーン２つ
                 if(lv >= 100)
                 {
-                    costAt.addStoneCost( 0, ( lv - 99 ) );
+                    costAt.addStoneCost( (int)StoneType.red, ( lv - 99 ) );
                 }
                 break;
 
@@ -450,36 +450,36 @@ public class DataMgr : MonoBehaviour
             //スキルパラメータ(Atk dmg)
             case UgType.ugAtkSklDmg:
                 //動的に消耗一種
-                costAt.addStoneCost( 1, stoneCost );
+                costAt.addStoneCost( (int)StoneType.iap_free, stoneCost );
 
                 //終盤は静的にもストーン２つ
                 if(lv >= 20)
                 {
-                    costAt.addStoneCost( 0, ( lv - 19 ) * 10 );
+                    costAt.addStoneCost( (int)StoneType.red, ( lv - 19 ) * 10 );
                 }
                 break;
 
             //スキルパラメータ(Atk Spd)
             case UgType.ugAtkSklChargeTime:
                 //動的に消耗一種
-                costAt.addStoneCost( 1, stoneCost );
+                costAt.addStoneCost( (int)StoneType.iap_free, stoneCost );
 
                 //終盤は静的にもストーン２つ
                 if(lv >= 10)
                 {
-                    costAt.addStoneCost( 0, ( lv - 9 ) * 20 );
+                    costAt.addStoneCost( (int)StoneType.red, ( lv - 9 ) * 20 );
                 }
                 break;
 
             //スキルパラメータ(Atk Stone rate)
             case UgType.ugAtkSklStoneRate:
                 //動的に消耗一種
-                costAt.addStoneCost( 1, stoneCost );
+                costAt.addStoneCost( (int)StoneType.iap_free, stoneCost );
 
                 //終盤は静的にもストーン２つ
                 if(lv >= 10)
                 {
-                    costAt.addStoneCost( 0, ( lv - 9 ) * 20 );
+                    costAt.addStoneCost( (int)StoneType.red, ( lv - 9 ) * 20 );
                 }
                 break;
 
@@ -1296,7 +1296,7 @@ public class DataMgr : MonoBehaviour
         // the requested type. checkStone counts index 1 and index 2 together for the same reason.
         if(sType == StoneType.iap_free)
         {
-            int paidIndex = 2;
+            int paidIndex = (int)StoneType.iap_paid;
             //先にindex 2 のストーンから消費
             if(crntStone[ paidIndex ].Value > 0)
             {
@@ -1365,9 +1365,9 @@ public class DataMgr : MonoBehaviour
     {
         //最高到達ステージに応じて抽選対象のアイテム数を決める（最大20）
         int max = ( bestStage.Value - 1 ) / 50 + 3;
-        if(max > 20)
+        if(max > maxLootTyp)
         {
-            max = 20;
+            max = maxLootTyp;
         }
 
         //確率リストのボディを決める
@@ -1439,7 +1439,7 @@ public class DataMgr : MonoBehaviour
                     defaultCd = getHeroStatsVal( StatType.healSklChargeTime );
 
                     fullHealHero();
-                    AudioMgr.Instance.requestSfx( 6, false );
+                    AudioMgr.Instance.requestSfx( (int)SfxType.heal, false );
                     EntityMgr.Instance.createFxObj( 2, ViewMgr.Instance.getHeroPos( true ), 0 );
                 }
                 else
@@ -1464,7 +1464,7 @@ public class DataMgr : MonoBehaviour
 
                     heroPowUp.Value = true;
 
-                    AudioMgr.Instance.requestSfx( 7, false );
+                    AudioMgr.Instance.requestSfx( (int)SfxType.powUp, false );
                     //持続時間取得
                     dur = getHeroStatsVal( StatType.powSklDuration );
                     EntityMgr.Instance.createPowUpFxObj( ViewMgr.Instance.getHeroPos( true ), dur );
@@ -1512,7 +1512,7 @@ public class DataMgr : MonoBehaviour
                     }
                     dmgEnemy( baseDmg );
 
-                    AudioMgr.Instance.requestSfx( 5, false );
+                    AudioMgr.Instance.requestSfx( (int)SfxType.fire, false );
                     // The vertical offset moves the popup 0.2 units below the enemy position.
                     EntityMgr.Instance.createPopupText( "<#FF0000>" + baseDmg, ViewMgr.Instance.getEnemyPos(true) + Vector3.up * -0.2f );
 
@@ -1545,7 +1545,7 @@ public class DataMgr : MonoBehaviour
 
                 mimicPowUp.Value = true;
 
-                AudioMgr.Instance.requestSfx( 7, false );
+                AudioMgr.Instance.requestSfx( (int)SfxType.powUp, false );
 
                 dur = mimicPowUpDur;
                 EntityMgr.Instance.createMimicFxObj( ViewMgr.Instance.getChestPos(false) + Vector3.down * 2.5f, dur );
@@ -1624,7 +1624,7 @@ public class DataMgr : MonoBehaviour
     //概要：【広告】STONEを取得
     public void getAdStone()
     {
-        instance.setStone( 1, calcAdStone(), true );
+        instance.setStone( (int)StoneType.iap_free, calcAdStone(), true );
     }
 
     public void updateProg() {
@@ -1654,11 +1654,11 @@ public class DataMgr : MonoBehaviour
 
         int qty = crntStone[ index ].Value;
         //index 1 の時は index 2 の分も合わせて判定する
-        if( index == 1 )
+        if( index == (int)StoneType.iap_free )
         {
             // Index 1 also counts index 2 stones, matching how consumeStone draws from index 2
             // first.
-            qty = crntStone[ 1 ].Value + crntStone[ 2 ].Value;
+            qty = crntStone[ (int)StoneType.iap_free ].Value + crntStone[ (int)StoneType.iap_paid ].Value;
         }
 
         //判定するまでもない制限なら判定しない
@@ -1717,7 +1717,7 @@ public class DataMgr : MonoBehaviour
   {
     var costAt = new CostAttr();
     //スロット数
-    costAt.addStoneCost(0, 50);
+    costAt.addStoneCost((int)StoneType.red, 50);
     
     return costAt;
   }
@@ -1728,10 +1728,10 @@ public class DataMgr : MonoBehaviour
     var costAt = new CostAttr();
 
     //登用が0(登用はじめて)ならindex 1 のストーンが必要
-    if ( unlockedComNum.Value == 0 ) costAt.addStoneCost( 1, 100 );
+    if ( unlockedComNum.Value == 0 ) costAt.addStoneCost( (int)StoneType.iap_free, 100 );
 
     //2人目以降は人数に応じて増加
-    else                      costAt.addStoneCost( 0, 50 + 10 * unlockedComNum.Value );
+    else                      costAt.addStoneCost( (int)StoneType.red, 50 + 10 * unlockedComNum.Value );
 
     return costAt;
   }
@@ -1921,7 +1921,7 @@ public class DataMgr : MonoBehaviour
     {
         CostAttr costAt = new CostAttr();
 
-        costAt.addStoneCost( 0, crntLv * 50 );
+        costAt.addStoneCost( (int)StoneType.red, crntLv * 50 );
 
         return costAt;
     }

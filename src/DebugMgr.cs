@@ -81,7 +81,7 @@ public class DebugMgr : MonoBehaviour
         {
             // Grants the same money and type-1 stones that an ad reward would give.
             DataMgr.Instance.setMoney(DataMgr.Instance.calcAdMoney(),true);
-            DataMgr.Instance.setStone(1, DataMgr.Instance.calcAdStone(),true);
+            DataMgr.Instance.setStone((int)StoneType.iap_free, DataMgr.Instance.calcAdStone(),true);
         }
         if (GUI.Button(new Rect(w * 0.2f, h * 0.9f, w * 0.2f, h * 0.05f), "+1F", guiStyle))
         {
@@ -97,7 +97,7 @@ public class DebugMgr : MonoBehaviour
         }
         if (GUI.Button(new Rect(w * 0.8f, h * 0.9f, w * 0.2f, h * 0.05f), "dmg\nEnemy", guiStyle))
         {
-            DataMgr.Instance.dmgEnemy(999999999);
+            DataMgr.Instance.dmgEnemy(DataMgr.maxDmgNum);
         }
 
         if (GUI.Button(new Rect(w * 0f, h * 0.95f, w * 0.2f, h * 0.05f), "resetBest\n"+ DataMgr.Instance.bestStage.Value, guiStyle))
@@ -130,16 +130,16 @@ public class DebugMgr : MonoBehaviour
         if (GUI.Button(new Rect(w * 0f, h * 0.05f, w * 0.2f, h * 0.05f), "maxMoney\nandStone", guiStyle))
         {
             DataMgr.Instance.setMoney(DataMgr.maxMoney,true);
-            DataMgr.Instance.setStone(0,DataMgr.maxStone, true);
-            DataMgr.Instance.setStone(1,DataMgr.maxStone, true);
+            DataMgr.Instance.setStone((int)StoneType.red,DataMgr.maxStone, true);
+            DataMgr.Instance.setStone((int)StoneType.iap_free,DataMgr.maxStone, true);
         }
         if (GUI.Button(new Rect(w * 0.2f, h * 0.05f, w * 0.2f, h * 0.05f), "all0", guiStyle))
         {
             // Sets money and all three stone types to 0.
             DataMgr.Instance.setMoney(0,false);
-            DataMgr.Instance.setStone(0,0, false);
-            DataMgr.Instance.setStone(1,0, false);
-            DataMgr.Instance.setStone(2,0, false);
+            DataMgr.Instance.setStone((int)StoneType.red,0, false);
+            DataMgr.Instance.setStone((int)StoneType.iap_free,0, false);
+            DataMgr.Instance.setStone((int)StoneType.iap_paid,0, false);
         }
         if (GUI.Button(new Rect(w * 0.4f, h * 0.05f, w * 0.2f, h * 0.05f), "maxLoot", guiStyle))
         {
@@ -160,7 +160,7 @@ public class DebugMgr : MonoBehaviour
         // 2列目
         if (GUI.Button(new Rect(w * 0f, h * 0.1f, w * 0.2f, h * 0.05f), "getRed", guiStyle))
         {
-            DataMgr.Instance.setStone(0, 500, true);
+            DataMgr.Instance.setStone((int)StoneType.red, 500, true);
         }
         if (GUI.Button(new Rect(w * 0.2f, h * 0.1f, w * 0.2f, h * 0.05f), "initAdPnls", guiStyle))
         {

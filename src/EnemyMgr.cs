@@ -123,7 +123,7 @@ public class EnemyMgr : MonoBehaviour
         Observable.Timer(System.TimeSpan.FromMilliseconds(300))
             .Subscribe(x => {
                 DataMgr.Instance.dmgPlayer(tempAtk);
-                AudioMgr.Instance.requestSfx(1);
+                AudioMgr.Instance.requestSfx((int)SfxType.hit);
             });
         ViewMgr.Instance.animEnemy(EnemyObjCtrl.AnimType.attack);
         string tempStr = tempAtk.ToString();

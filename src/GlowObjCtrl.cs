@@ -11,10 +11,10 @@ public class GlowObjCtrl : LootObjCtrl
 	{
 		thisPS.Stop();
 		ViewMgr.Instance.animChest();
-		AudioMgr.Instance.requestSfx(2, withThrottle: true);
+		AudioMgr.Instance.requestSfx((int)SfxType.clct, withThrottle: true);
 		// The glow adds stones to slot 1 rather than loot; the object stays for one second so its
 		// particles can fade.
-		DataMgr.Instance.setStone(1, stoneVal, true);
+		DataMgr.Instance.setStone((int)StoneType.iap_free, stoneVal, true);
 		StartCoroutine(aDestroyObj());
 	}
 

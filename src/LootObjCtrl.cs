@@ -39,7 +39,7 @@ public class LootObjCtrl : MonoBehaviour
 	public virtual void destroyObj()
 	{
 		ViewMgr.Instance.animChest();
-		AudioMgr.Instance.requestSfx(2, withThrottle: true);
+		AudioMgr.Instance.requestSfx((int)SfxType.clct, withThrottle: true);
 		DataMgr.Instance.addLoot(thisLootID, 1);
 		Object.Destroy(base.gameObject);
 	}

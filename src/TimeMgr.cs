@@ -203,7 +203,7 @@ public class TimeMgr : MonoBehaviour {
 		tGoto(State.HeroDead);
 	}
 	public void enemyDied() {	// is called from enemyMgr
-		AudioMgr.Instance.requestSfx(3, false);
+		AudioMgr.Instance.requestSfx((int)SfxType.defeat, false);
 
 		// Every tenth stage is a boss. For example, stage 30 with rein level 2 gives bossNum 2 and
 		// 20*3+2*5 = 70 stones.
@@ -216,7 +216,7 @@ public class TimeMgr : MonoBehaviour {
 			int reinQty = 20 * reinLv + bossNum * 5;
 
 			ViewModel.Instance.showMsg(DBMgr.Instance.getStr("defeatBoss") + " +" + reinQty + "<sprite=\"gh_loots\" index=33>");
-			DataMgr.Instance.setStone(1, reinQty, true);
+			DataMgr.Instance.setStone((int)StoneType.iap_free, reinQty, true);
 			EntityMgr.Instance.createStoneObj(Random.Range(1, 6), 1);
 
 			if (!SaveMgr.Instance.getReviewFlag()) {

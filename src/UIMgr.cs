@@ -159,7 +159,7 @@ public class UIMgr : MonoBehaviour {
 			EntityMgr.Instance.createPopupText("+" + tempMoney + "<sprite=\"gh_loots\" index=24>"
 				, ViewMgr.Instance.getChestPos(false) - EntityMgr.Instance.Entities.position
 			);
-			AudioMgr.Instance.requestSfx(4, false);
+			AudioMgr.Instance.requestSfx((int)SfxType.sell, false);
 		} else {
 			ViewModel.Instance.showMimicMsg(DBMgr.Instance.getStr("nothingToSell"));
 			// The "nothing to sell" message hides itself after 2 seconds.
